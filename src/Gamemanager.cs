@@ -275,7 +275,7 @@ public class Gamemanager : MonoBehaviour {
 		// key reads as 0 and shows 00:00.00.
 		minutes = (int)(savedBest / 100f);
 		seconds = (int)(savedBest - (float)(minutes * 100));
-		hundredths = (int)((savedBest - (float)((int)savedBest)) * 100f);
+		hundredths = (int)Math.Round((savedBest - (float)((int)savedBest)) * 100f);
 		if (minutes < 10) {
 			minuteText = "0" + minutes;
 		} else {
@@ -310,7 +310,7 @@ public class Gamemanager : MonoBehaviour {
 
 		int minutes = (int)(this.thistime /100f);
 		int seconds = (int)this.thistime - minutes * 100;
-		int hundredths = (int)((this.thistime - (float)((int)this.thistime)) * 100f);
+		int hundredths = (int)Math.Round((this.thistime - (float)((int)this.thistime)) * 100f);
 		
 		uimanager.GetComponent<UIManager>().TotalPlaytime (minutes, seconds, hundredths);
 		

@@ -186,7 +186,7 @@ public class UIManager : MonoBehaviour
         int mms = 0;
         mm = (int)(b / 100);
         ss = (int)(b - (mm * 100));
-        mms = (int)((b - ((int)b)) * 100);
+        mms = (int)System.Math.Round((b - ((int)b)) * 100);
 		
         if (mm < 10) {
             m = "0" + mm;
