@@ -109,9 +109,10 @@ public static class Program
 
         manager.dot = Prefab("dot", 0.2f);
         manager.dot.AddComponent<Spawndots>();
+        GameObject bit = Prefab("bit", 0.1f);
+        bit.AddComponent<Dots>();
         manager.square = Prefab("square", 0.3f);
-        manager.square.AddComponent<Explosion>().dots = Prefab("bit", 0.1f);
-        manager.square.GetComponent<Explosion>().dots.AddComponent<Dots>();
+        manager.square.AddComponent<Explosion>().dots = bit;
         return ship;
     }
 
