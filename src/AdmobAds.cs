@@ -3,8 +3,8 @@ using GoogleMobileAds;
 using GoogleMobileAds.Api;
 
 /// <summary>
-/// Start loads both ad units. The one request, with its test devices, is reused by the interstitial
-/// and by every banner load.
+/// Start loads the interstitial, and each show loads a new one, as an interstitial shows once. The
+/// one request, with its test devices, is reused by every interstitial and by every banner load.
 /// </summary>
 public class AdmobAds : MonoBehaviour {
 
@@ -30,6 +30,8 @@ public class AdmobAds : MonoBehaviour {
 	public void CallInter(){
 
        	interstitial.Show();
+		interstitial = new InterstitialAd("YOUR_INTERSTITIAL_AD_UNIT_ID");
+		interstitial.LoadAd(request);
 
 	}
 }

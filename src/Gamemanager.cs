@@ -120,6 +120,8 @@ public class Gamemanager : MonoBehaviour {
 			// A call is queued every frame. When asdasd fires, its CancelInvoke drops the copies
 			// queued since, so waves come about every repeattime (3 s).
 			Invoke ("asdasd", this.repeattime);
+		} else {
+			CancelInvoke ();
 		}
 
 		if (Input.GetKeyDown(KeyCode.Escape)){
@@ -300,8 +302,8 @@ public class Gamemanager : MonoBehaviour {
 	/// </summary>
 	private void calcul()
 	{
-		int totalSeconds = (int)this.gettime;
-		this.ms = (int)((this.gettime - (float)totalSeconds) * 100f);
+		int totalSeconds = (int)(this.gettime + 0.005f);
+		this.ms = (int)((this.gettime + 0.005f - (float)totalSeconds) * 100f);
 		this.m = totalSeconds / 60;
 		this.s = totalSeconds - this.m * 60;
 		// Seconds stay below 60, so encoded values order the same as real times and compare
@@ -354,6 +356,7 @@ public class Gamemanager : MonoBehaviour {
 		if ((double)this.best < (double)this.thistime) {
 			PlayerPrefs.SetFloat ("BestRe", this.thistime);
 			PlayerPrefs.Save ();
+			this.best = this.thistime;
 			this.newrec.SetActive (true);
 			this.eff.PlayOneShot (this.newre, 2f);
 			yield return new WaitForSeconds (0.5f);

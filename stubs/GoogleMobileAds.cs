@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads plug-in (an ad service, not rebuilt): an ad unit loads a
-// request, and showing it prints the unit and the request's test devices.
+// request, and showing it prints the unit and the request's test devices and uses the loaded ad up.
 using System;
 using System.Collections.Generic;
 
@@ -64,6 +64,7 @@ namespace GoogleMobileAds.Api
         public void Show()
         {
             Console.WriteLine(loaded == null ? "Ads: " + unit + " has nothing loaded" : "Ads: showing " + unit + ", " + loaded);
+            loaded = null;
         }
     }
 

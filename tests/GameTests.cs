@@ -235,6 +235,7 @@ public class GameTests : IDisposable
     {
         PlayRound("2.54");
         string first = Text(Manager.t2);
+        Assert.Equal("00:0" + ship.time.text, first);
         Assert.True(Manager.totalre.activeSelf);
         Assert.Equal("00:0" + PlayerPrefs.GetFloat("BestRe").ToString("0.00", CultureInfo.InvariantCulture), first);
         Assert.Equal("00:00.00", Text(Manager.a2));
@@ -251,10 +252,10 @@ public class GameTests : IDisposable
     [Fact]
     public void EveryFourthResultShowsTheInterstitial()
     {
-        for (int round = 1; round <= 4; round++)
+        for (int round = 1; round <= 8; round++)
         {
             PlayRound("1");
-            Assert.Equal(round == 4 ? 1 : 0, Count(Printed, "Ads: showing YOUR_INTERSTITIAL_AD_UNIT_ID"));
+            Assert.Equal(round / 4, Count(Printed, "Ads: showing YOUR_INTERSTITIAL_AD_UNIT_ID"));
             Run("exit");
         }
     }
@@ -264,7 +265,8 @@ public class GameTests : IDisposable
     {
         Manager.status = 3;
         PlayRound("1");
-        Assert.NotEqual(0, Dots());
+        Assert.Equal(0, Dots());
+        Spawn(Manager.dot, 3, 3);
         Run("exit", "wait 0.02");
         Assert.Equal(0, Dots());
         Assert.False(Manager.totalre.activeSelf);
@@ -299,6 +301,10 @@ public class GameTests : IDisposable
         Run("rank", "achievements");
         Assert.Contains("Social: leaderboard YOUR_LEADERBOARD_ID 150000", Printed);
         Assert.Contains("Social: achievements YOUR_ACHIEVEMENT_ID_1, YOUR_ACHIEVEMENT_ID_6" + Environment.NewLine, Printed);
+        Run("exit");
+        Manager.Resultcall(181);
+        Run("wait 5", "achievements");
+        Assert.Contains("YOUR_ACHIEVEMENT_ID_6, YOUR_ACHIEVEMENT_ID_7" + Environment.NewLine, Printed);
     }
 
     [Fact]
