@@ -106,7 +106,7 @@ public class GameTests : IDisposable
     [Fact]
     public void WavesComeEveryThreeSecondsAndTheWaveNumberRisesEveryFifteen()
     {
-        ship.transform.position = new Vector3(50, 50);
+        ship.transform.position = new Vector3(500, 500);
         Run("start", "wait 2.9");
         Assert.Equal(0, Dots());
         Run("wait 0.2");
@@ -119,7 +119,7 @@ public class GameTests : IDisposable
     [Fact]
     public void AWaveIsCappedAtFiftyAnEdgeAboutOneInTwentyASquare()
     {
-        ship.transform.position = new Vector3(50, 50);
+        ship.transform.position = new Vector3(500, 500);
         Manager.status = 12;
         Run("start", "wait 3.1");
         GameObject[] wave = GameObject.FindGameObjectsWithTag("Dot");
@@ -179,11 +179,11 @@ public class GameTests : IDisposable
     [Fact]
     public void TheShieldGuardsForFiveSecondsAndReturnsAfterThirty()
     {
-        ship.transform.position = new Vector3(50, 50);
+        ship.transform.position = new Vector3(500, 500);
         Run("start", "shield", "wait 0.02");
         Assert.Contains("Audio: shield at loudness 1", Printed);
         Assert.Equal("29 s", ship.shieldcooltime.text);
-        GameObject dot = Spawn(Manager.dot, 50, 50.6f);
+        GameObject dot = Spawn(Manager.dot, 500, 500.6f);
         Run("wait 0.02");
         Assert.DoesNotContain(dot, Engine.objects);
         Assert.True(Ships.start);
