@@ -82,7 +82,7 @@ public class Gamemanager : MonoBehaviour {
 
 	public GameObject q2;
 
-	private string rank_bord_str = "YOUR_LEADERBOARD_ID";
+	private string rank_board_str = "YOUR_LEADERBOARD_ID";
 
 	/// <summary>
 	/// Wave size multiplier: 5 per edge per step, capped at 50. ResultExit sets it back to 1.
@@ -117,9 +117,9 @@ public class Gamemanager : MonoBehaviour {
 	{
 
 		if (Ships.start) {
-			// A call is queued every frame. When asdasd fires, its CancelInvoke drops the copies
+			// A call is queued every frame. When SpawnWave fires, its CancelInvoke drops the copies
 			// queued since, so waves come about every repeattime (3 s).
-			Invoke ("asdasd", this.repeattime);
+			Invoke ("SpawnWave", this.repeattime);
 		} else {
 			CancelInvoke ();
 		}
@@ -145,7 +145,7 @@ public class Gamemanager : MonoBehaviour {
 		quit2.SetActive(false);
 	}
 
-	private void asdasd()
+	private void SpawnWave()
 	{
 		// status 1 gives 5 per edge, 20 per wave. Status 10 or more hits the cap, 200 per wave.
 		int count = 5;
@@ -254,16 +254,16 @@ public class Gamemanager : MonoBehaviour {
 		this.resultani.transform.localScale = new Vector3(1f, 1f, 1f);
 		this.totalre.SetActive(true);
 		this.gettime = score;
-		// calcul sets thistime and bestWirte loads best. ReCall compares the two, so both must run
+		// calcul sets thistime and bestWrite loads best. ReCall compares the two, so both must run
 		// before it starts.
 		this.calcul();
-		this.bestWirte();
+		this.bestWrite();
 		// Scale grows from 1 to 2.4 over 0.8 s. ReCall's first wait matches this.
 		iTween.ScaleTo(this.resultani, new Vector3(2.4f, 2.4f, 1f), 0.8f);
 		base.StartCoroutine(this.ReCall());
 	}
 
-	private void bestWirte()
+	private void bestWrite()
 	{
 		string minuteText = string.Empty;
 		string secondText = string.Empty;

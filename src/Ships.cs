@@ -28,7 +28,7 @@ public class Ships : MonoBehaviour
     private float times; //  스코어 시간 계산으로 넣기 위한 실수타입
     public float Speed = 5; //스피드
     private float cooltime = 30; // 쉴드 쿨타임
-    private bool ctbl;  // 쿨타임 중여부
+    private bool cooling;  // 쿨타임 중여부
     public bool vibe = true; // 진동여부
 
     // Use this for initialization
@@ -69,7 +69,7 @@ public class Ships : MonoBehaviour
                 stagetext.text = "wave " + stage;
                 manager.GetComponent<Gamemanager>().status = stage;
             }
-            if (ctbl) //ctbl이 트루일때만
+            if (cooling) //cooling이 트루일때만
             {
                 cooltime -= Time.deltaTime;
                 // Truncates toward zero, so 29.9 s shows as "29 s".
@@ -83,7 +83,7 @@ public class Ships : MonoBehaviour
 
     void ShieldReset()
     {
-        ctbl = false;
+        cooling = false;
         cooltime = 30;
         shcooltime.SetActive(false);
         shieldbt.SetActive(true);
@@ -94,7 +94,7 @@ public class Ships : MonoBehaviour
     {
         manager.GetComponent<Gamemanager>().ShieldSound();
         StartCoroutine(acting());
-        // Cooldown starts counting only once acting sets ctbl, so the 30 s overlaps the 5 s
+        // Cooldown starts counting only once acting sets cooling, so the 30 s overlaps the 5 s
         // shield.
         cooltime = 30;
     }
@@ -108,7 +108,7 @@ public class Ships : MonoBehaviour
     }
     IEnumerator acting()
     {
-        ctbl = true;
+        cooling = true;
         shield.SetActive(true);
         yield return new WaitForSeconds(5);
         shield.SetActive(false);
@@ -139,7 +139,7 @@ public class Ships : MonoBehaviour
         this.GetComponent<SpriteRenderer>().sprite = ship;
         // A 0.1 s cooldown lets the next Update call ShieldReset almost at once, restoring the
         // shield button for the next round, but only once start is true again.
-        ctbl = true; cooltime = 0.1f;
+        cooling = true; cooltime = 0.1f;
 
     }
     IEnumerator check()

@@ -44,17 +44,17 @@ public class UIManager : MonoBehaviour
     void Start ()
     {
         Startss ();
-        // This runs after Openning has started but before its first wait ends. It records the
+        // This runs after Opening has started but before its first wait ends. It records the
         // buttons' position before they slide to (0, 0, -15), and CallStart moves them back here.
         m3 = bts.transform.position;
     }
 
     public void Startss ()
     {
-        StartCoroutine (Openning ());
+        StartCoroutine (Opening ());
     }
 
-    IEnumerator Openning ()
+    IEnumerator Opening ()
     {
         // The text is cleared before the first wait so the title is empty when it is shown.
         names.GetComponent<Text>().text = string.Empty;
@@ -122,10 +122,10 @@ public class UIManager : MonoBehaviour
 
     public void Infocall ()
     {
-        // Adding zero still loads the stored totals into the fields that TotalWirte formats.
+        // Adding zero still loads the stored totals into the fields that TotalWrite formats.
         TotalPlaytime (0, 0, 0);
-        bestWirte ();
-        TotalWirte ();
+        bestWrite ();
+        TotalWrite ();
         info.SetActive (true);
         info2.SetActive (true);
     }
@@ -136,7 +136,7 @@ public class UIManager : MonoBehaviour
         info2.SetActive (false);
     }
 
-    void TotalWirte ()
+    void TotalWrite ()
     {
 
         string m = string.Empty;
@@ -172,7 +172,7 @@ public class UIManager : MonoBehaviour
         a2.GetComponent<TextMesh> ().text = h + ":" + m + ":" + s + "." + ms;
     }
 
-    void bestWirte ()
+    void bestWrite ()
     {
         string m = string.Empty;
         string s = string.Empty;
