@@ -73,7 +73,7 @@ public class Explosion : MonoBehaviour
 		for (int i = 0; i < Explosion.amount; i++) {
 			float offsetX = UnityEngine.Random.Range (-0.2f, 0.21f);
 			float offsetY = UnityEngine.Random.Range (-0.2f, 0.21f);
-			UnityEngine.GameObject gameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate (this.dots, new Vector3 (transform.position.x + offsetX, transform.position.y + offsetY), Quaternion.identity);
+			UnityEngine.Object.Instantiate (this.dots, new Vector3 (transform.position.x + offsetX, transform.position.y + offsetY), Quaternion.identity);
 		}
 		UnityEngine.Object.Destroy(this.gameObject);
 		CancelInvoke();

@@ -148,8 +148,7 @@ public class Gamemanager : MonoBehaviour {
 	private void SpawnWave()
 	{
 		// status 1 gives 5 per edge, 20 per wave. Status 10 or more hits the cap, 200 per wave.
-		int count = 5;
-		count = this.status * 5;
+		int count = this.status * 5;
 		if (count > 50) {
 			count = 50;
 		}
@@ -170,12 +169,12 @@ public class Gamemanager : MonoBehaviour {
 			// Integer Range excludes 20, so one spawn in 20 is a square.
 			if(UnityEngine.Random.Range (0, 20) == 1)
 			{
-				this.act = (UnityEngine.GameObject)UnityEngine.Object.Instantiate (this.square, 
+				this.act = UnityEngine.Object.Instantiate (this.square, 
 					new Vector3 (UnityEngine.Random.Range (-7.47f, 10.4f), 5.54f), 
 					Quaternion.identity);
 			}else
 			{
-				this.act = (UnityEngine.GameObject)UnityEngine.Object.Instantiate (this.dot, 
+				this.act = UnityEngine.Object.Instantiate (this.dot, 
 					new Vector3 (UnityEngine.Random.Range (-7.47f, 10.4f), 5.54f), 
 					Quaternion.identity);
 			}
@@ -187,12 +186,12 @@ public class Gamemanager : MonoBehaviour {
 		for (int i = 0; i < a; i++) {
 			if(UnityEngine.Random.Range (0, 20) == 1)
 			{
-				this.act = (UnityEngine.GameObject)UnityEngine.Object.Instantiate (this.square, 
+				this.act = UnityEngine.Object.Instantiate (this.square, 
 					new Vector3 (UnityEngine.Random.Range (-7.47f, 10.4f), -6.42f), 
 					Quaternion.identity);
 			}else
 			{
-				this.act = (UnityEngine.GameObject)UnityEngine.Object.Instantiate (this.dot, 
+				this.act = UnityEngine.Object.Instantiate (this.dot, 
 					new Vector3 (UnityEngine.Random.Range (-7.47f, 10.4f), -6.42f), 
 					Quaternion.identity);
 			}
@@ -204,12 +203,12 @@ public class Gamemanager : MonoBehaviour {
 		for (int i = 0; i < a; i++) {
 			if(UnityEngine.Random.Range (0, 20) == 1)
 			{
-				this.act = (UnityEngine.GameObject)UnityEngine.Object.Instantiate (this.square, 
+				this.act = UnityEngine.Object.Instantiate (this.square, 
 					new Vector3 (-7.46f, UnityEngine.Random.Range (-6.42f, 5.54f)), 
 					Quaternion.identity);
 			}else
 			{
-				this.act = (UnityEngine.GameObject)UnityEngine.Object.Instantiate (this.dot, 
+				this.act = UnityEngine.Object.Instantiate (this.dot, 
 					new Vector3 (-7.46f, UnityEngine.Random.Range (-6.42f, 5.54f)), 
 					Quaternion.identity);
 			}
@@ -221,12 +220,12 @@ public class Gamemanager : MonoBehaviour {
 		for (int i = 0; i < a; i++) {
 			if(UnityEngine.Random.Range (0, 20) == 1)
 			{
-				this.act = (UnityEngine.GameObject)UnityEngine.Object.Instantiate (this.square,
+				this.act = UnityEngine.Object.Instantiate (this.square,
 					new Vector3 (10.4f, UnityEngine.Random.Range (-6.42f, 5.54f)), 
 					Quaternion.identity);
 			}else
 			{
-				this.act = (UnityEngine.GameObject)UnityEngine.Object.Instantiate (this.dot,
+				this.act = UnityEngine.Object.Instantiate (this.dot,
 					new Vector3 (10.4f, UnityEngine.Random.Range (-6.42f, 5.54f)), 
 					Quaternion.identity);
 			}
@@ -270,14 +269,11 @@ public class Gamemanager : MonoBehaviour {
 		string hundredthText = string.Empty;
 		float savedBest = PlayerPrefs.GetFloat("BestRe");
 		this.best = savedBest;
-		int minutes = 0;
-		int seconds = 0;
-		int hundredths = 0;
 		// BestRe uses calcul's encoding, so 205.37 splits into 2 minutes and 5 seconds. A missing
 		// key reads as 0 and shows 00:00.00.
-		minutes = (int)(savedBest / 100f);
-		seconds = (int)(savedBest - (float)(minutes * 100));
-		hundredths = (int)Math.Round((savedBest - (float)((int)savedBest)) * 100f);
+		int minutes = (int)(savedBest / 100f);
+		int seconds = (int)(savedBest - minutes * 100);
+		int hundredths = (int)Math.Round((savedBest - (int)savedBest) * 100f);
 		if (minutes < 10) {
 			minuteText = "0" + minutes;
 		} else {
@@ -303,16 +299,16 @@ public class Gamemanager : MonoBehaviour {
 	private void calcul()
 	{
 		int totalSeconds = (int)(this.gettime + 0.005f);
-		this.ms = (int)((this.gettime + 0.005f - (float)totalSeconds) * 100f);
+		this.ms = (int)((this.gettime + 0.005f - totalSeconds) * 100f);
 		this.m = totalSeconds / 60;
 		this.s = totalSeconds - this.m * 60;
 		// Seconds stay below 60, so encoded values order the same as real times and compare
 		// directly.
-		this.thistime = (float)(this.m * 100 + this.s) + (float)this.ms * 0.01f;
+		this.thistime = this.m * 100 + this.s + this.ms * 0.01f;
 
 		int minutes = (int)(this.thistime /100f);
 		int seconds = (int)this.thistime - minutes * 100;
-		int hundredths = (int)Math.Round((this.thistime - (float)((int)this.thistime)) * 100f);
+		int hundredths = (int)Math.Round((this.thistime - (int)this.thistime) * 100f);
 		
 		uimanager.GetComponent<UIManager>().TotalPlaytime (minutes, seconds, hundredths);
 		
@@ -353,7 +349,7 @@ public class Gamemanager : MonoBehaviour {
 		this.t2.SetActive(true);
 		yield return new WaitForSeconds(0.4f);
 		// A missing BestRe reads as 0, so the first positive time always saves as a record.
-		if ((double)this.best < (double)this.thistime) {
+		if (this.best < this.thistime) {
 			PlayerPrefs.SetFloat ("BestRe", this.thistime);
 			PlayerPrefs.Save ();
 			this.best = this.thistime;

@@ -102,15 +102,15 @@ public class UIManager : MonoBehaviour
         ts += s;
         tms += ms;
         if (tms >= 100) {
-            ts += (int)tms / 100;
+            ts += tms / 100;
             tms = tms % 100;
         }
         if (ts >= 60) {
-            tm += (int)ts / 60;
+            tm += ts / 60;
             ts = ts % 60;
         }
         if (tm >= 60) {
-            th += (int)tm / 60;
+            th += tm / 60;
             tm = tm % 60;
         }
         PlayerPrefs.SetInt ("th", th);
@@ -181,12 +181,9 @@ public class UIManager : MonoBehaviour
         // BestRe packs minutes times 100 plus seconds, with hundredths as the fraction, so 512.25
         // shows as 05:12.25.
         float b = PlayerPrefs.GetFloat ("BestRe");
-        int mm = 0;
-        int ss = 0;
-        int mms = 0;
-        mm = (int)(b / 100);
-        ss = (int)(b - (mm * 100));
-        mms = (int)System.Math.Round((b - ((int)b)) * 100);
+        int mm = (int)(b / 100);
+        int ss = (int)(b - (mm * 100));
+        int mms = (int)System.Math.Round((b - ((int)b)) * 100);
 		
         if (mm < 10) {
             m = "0" + mm;
