@@ -476,7 +476,7 @@ public class Gamemanager : MonoBehaviour {
 	/// Sends the stored best, not the current round. The board opens only after a successful send.
 	/// </summary>
 	public void SendBoardScore(){
-         Social.ReportScore (Recalcul(), "YOUR_LEADERBOARD_ID", (bool success) => {
+         Social.ReportScore (Recalcul(), rank_board_str, (bool success) => {
             if(success){
 				ShowLeaderBoard();
 			}else{
